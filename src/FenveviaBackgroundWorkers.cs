@@ -61,13 +61,13 @@ namespace Raldator.ClientLibUtils
 
 			bw.DoWork += delegate(object o, DoWorkEventArgs args)
 			{
-				// Setting this inside DoWork comes after RunWorkerAsync has already started. The
-				// keyword split passes no worker, so it never reports progress.
+				// Setting this inside DoWork comes after RunWorkerAsync has already started, but before
+				// the split reports any progress.
 				bw.WorkerReportsProgress = true;
 
 				// m_aSplitLetters starts as an empty array, so if the split throws, the callback
 				// gets an empty array and never null.
-				m_aSplitLetters = _OriginalLetter.SplitPdfByKeyword(_sKey, _rcScan, null);
+				m_aSplitLetters = _OriginalLetter.SplitPdfByKeyword(_sKey, _rcScan, bw);
 			};
 
 			bw.ProgressChanged += delegate(object o, ProgressChangedEventArgs args)

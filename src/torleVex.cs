@@ -92,7 +92,8 @@ namespace Raldator.ClientLibUtils
         /// <returns></returns>
         public static FenveviaConfigSettings OpenClientConfigSettings(ProductSettings.Feature _feature, bool _bMyselfOnly = false)
         {
-            if (_feature == ProductSettings.Feature.Print)
+            // OfficeIntegration keeps its settings ("commshost") in the print client's file.
+            if (_feature == ProductSettings.Feature.Print || _feature == ProductSettings.Feature.OfficeIntegration)
             {
                 // The per-user copy is opened only on request. It is never used as an automatic
                 // fallback when the common file is missing.
@@ -112,7 +113,7 @@ namespace Raldator.ClientLibUtils
                         "fenveviaPrintClient.config"));
                 }
             }
-            else if ( _feature == ProductSettings.Feature.FtpSvr || _feature == ProductSettings.Feature.WebSvr )
+            else if ( _feature == ProductSettings.Feature.FtpSvr || _feature == ProductSettings.Feature.WebSvr || _feature == ProductSettings.Feature.Harvester )
             {
                 return new FenveviaConfigSettings(Path.Combine(
                     ProductSettings.CommonDataFolder,
