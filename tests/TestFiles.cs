@@ -23,6 +23,14 @@ namespace Raldator.ClientLibUtils.Tests
             Directory.CreateDirectory(Path.Combine(ProductSettings.UserDataFolder, "tmp"));
         }
 
+        /// <summary>
+        ///   Points the product's data folders at the temporary folder (through the static
+        ///   constructor) before a test opens any config file.
+        /// </summary>
+        public static void Init()
+        {
+        }
+
         public static string NewPath(string _sExtn = ".pdf")
         {
             return Path.Combine(Folder, Guid.NewGuid().ToString("N") + _sExtn);
