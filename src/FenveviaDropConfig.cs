@@ -445,6 +445,7 @@ namespace Raldator.ClientLibUtils
             WriteFolder(_Cfg, this.Index, KEY_FAILED, null);
             WriteFolder(_Cfg, this.Index, KEY_LOGS, null);
             WriteFolder(_Cfg, this.Index, KEY_DONE, null);
+            _Cfg[System.IO.Path.Combine(this.Index, KEY_CFGTYPE)] = null;
 
             //-- Split Stuff
             WriteFolder(_Cfg, this.Index, KEY_SPLIT, null);
@@ -463,6 +464,10 @@ namespace Raldator.ClientLibUtils
             _Cfg[System.IO.Path.Combine(this.Index, KEY_XMLPROCESSFILE)] = null;
             _Cfg[System.IO.Path.Combine(this.Index, KEY_XMLPROCESSTIMES)] = null;
             _Cfg[System.IO.Path.Combine(this.Index, KEY_XMLPROCESSTYPE)] = null;
+
+            //-- Notifications
+            _Cfg[System.IO.Path.Combine(this.Index, KEY_NOTIFYFAILS)] = null;
+            _Cfg[System.IO.Path.Combine(this.Index, KEY_NOTIFYEMAIL)] = null;
 
             FenveviaTracer.Trace("() - Deleted Configuration {0} [{1}]", this.Index, this.Title);
         }

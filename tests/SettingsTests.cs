@@ -74,7 +74,9 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.Equal(new[] { child.Index, label.Index }, root.GetChildren(cfg).Select(c => c.Index));
             root.Delete(cfg);
             Assert.Equal("", DropCfg()[Path.Combine(child.Index, FenveviaDropConfig.KEY_TITLE)]);
-            Assert.Equal("", DropCfg()[Path.Combine(root.Index, FenveviaDropConfig.KEY_PASSWORD)]);
+            string sDropFile = Path.Combine(ProductSettings.CommonDataFolder, "config", "fenveviaDropClient.config");
+            Assert.DoesNotContain(root.Index + Path.DirectorySeparatorChar, File.ReadAllText(sDropFile));
+            Assert.DoesNotContain(child.Index + Path.DirectorySeparatorChar, File.ReadAllText(sDropFile));
 
             FenveviaDropConfig.SaveAllConfigs(cfg, new FenveviaDropConfig[0]);
             Assert.Empty(FenveviaDropConfig.LoadAllConfigs(DropCfg()));

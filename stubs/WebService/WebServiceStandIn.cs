@@ -16,7 +16,7 @@ namespace Raldator.Stubs {
         private const string ApiNs = "http://www.raldator.net/";
         private const string XsiNs = "http://www.w3.org/2001/XMLSchema-instance";
         private const string CookieName = "FenveviaSession";
-        private const int FirstClass = 1, Colour = 2, Simplex = 4, AttachPagesInQuadPaperPost = 8;
+        private const int FirstClass = 1, Simplex = 4;   // posting flag bits
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         private readonly object m_Lock = new object();
