@@ -54,7 +54,7 @@ namespace Raldator.LibUtils
         {
             // Frame 0 is this method, 1 the public call, 2 its caller.
             System.Reflection.MethodBase caller = new StackFrame(2).GetMethod();
-            string sCaller = caller == null ? "" : caller.DeclaringType.Name + "." + caller.Name;
+            string sCaller = caller == null ? "" : (caller.DeclaringType == null ? "" : caller.DeclaringType.Name + ".") + caller.Name;
             if (_sMessage.StartsWith("("))
             {
                 _sMessage = sCaller + _sMessage;

@@ -147,5 +147,25 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.False(File.Exists(Path.Combine(ProductSettings.UserDataFolder, "last.template")));
             Assert.Null(FenveviaClientTemplateInfo.Deserialize("last.template"));
         }
+
+        [Fact]
+        public void StringRulesThatTheSettingsRestOn()
+        {
+            Assert.Equal(new[] { 12, -3, 0, 0 }, new[] { "12 min".jsParseInt(), " -3".jsParseInt(), "x1".jsParseInt(), ((string)null).jsParseInt() });
+            Assert.Equal(new[] { "a", "b~c", "a~b", "c", "abc", "" },
+                new[] { "a~b~c".Left('~', false), "a~b~c".Right('~', false), "a~b~c".Left('~', true), "a~b~c".Right('~', true), "abc".Left('~', false), "abc".Right('~', false) });
+            Assert.Equal(new[] { "", "ab", "abc" }, new[] { "abc".Left(-1), "abc".Left(2), "abc".Left(5) });
+            Assert.True("HTTP://x".Begins("http") && "YES".IsTrue() && !"no".IsTrue() && !((string)null).IsTrue() && MyExtensions.IsEmpty(null));
+            Assert.Equal(5, 1.SetFlag(DbaseUtils.PostingFlags.Simplex));
+            Assert.True(5.HasFlag(DbaseUtils.PostingFlags.FirstClass) && !5.HasFlag(DbaseUtils.PostingFlags.Colour));
+            Assert.Equal("", EncryptDecrypt.Encrypt(""));
+            Assert.Equal("", EncryptDecrypt.Decrypt(""));
+
+            var cfg = new FenveviaConfigSettings(TestFiles.NewPath(".config"));
+            cfg["n"] = "x";
+            Assert.Equal(7, cfg.GetInt("n", 7));
+            cfg["n"] = null;
+            Assert.Equal("", cfg["n"]);
+        }
     }
 }
