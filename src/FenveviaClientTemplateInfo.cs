@@ -40,7 +40,7 @@ namespace Raldator.ClientLibUtils {
         public FenveviaClientTemplateInfo(XmlNode xNode, int _OrganisationID)
             :this(((XmlElement)xNode).GetAttribute("title"),
                 ((XmlElement)xNode).GetAttribute("id"),
-                0,
+                _OrganisationID,
                 ((XmlElement)xNode).GetAttribute("background"),
                 ((XmlElement)xNode).GetAttribute("envelope"),
                 ((XmlElement)xNode).GetAttribute("body"),

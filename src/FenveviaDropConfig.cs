@@ -480,7 +480,7 @@ namespace Raldator.ClientLibUtils
         {
             var _results = new List<FenveviaDropConfig>();
 
-            var _cfgs = FenveviaDropConfig.LoadAllConfigs(ClientUtils.OpenClientConfigSettings(ProductSettings.Feature.Harvester,false));
+            var _cfgs = FenveviaDropConfig.LoadAllConfigs(_Cfg);
             foreach (var _c in _cfgs)
             {
                 if (_c.ParentIndex == this.Index)

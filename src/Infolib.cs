@@ -382,7 +382,7 @@ namespace Raldator.ClientLibUtils
 
 			DialogResult dialogResult = form.ShowDialog();
 			value1 = textBox.Text;
-			if (value2 != null)
+			if (promptText2 != null)
 			{
 				value2 = textBox2.Text;
 			}

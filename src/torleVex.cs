@@ -369,10 +369,7 @@ namespace Raldator.ClientLibUtils
             try
             {
                 System.Threading.Monitor.Enter(m_Lock);
-                // The message is passed through String.Format with no arguments, so literal braces
-                // in it throw FormatException. The empty catch below then drops the message
-                // without logging it.
-                string sMsg = format(_type, String.Format(_sMsg));
+                string sMsg = format(_type, _sMsg);
                 // The file is written before the message is queued, inside the same lock, so the
                 // file and the queue keep the same order across threads. If the append throws, the
                 // message is dropped from both.

@@ -35,7 +35,7 @@ namespace Raldator.ClientLibUtils.Tests
         [Fact]
         public void InputBoxGivesBackTheTypedValues()
         {
-            string v1 = "", v2 = "";
+            string v1 = "", v2 = null;
             DialogResult result = Drive(() => FenveviaInputBox.Show("Two", "First", "Second", ref v1, ref v2), forms =>
             {
                 Form dlg = forms.FirstOrDefault(f => f.Text == "Two");

@@ -80,6 +80,14 @@ namespace Raldator.ClientLibUtils.Tests
 
             FenveviaDropConfig.SaveAllConfigs(cfg, new FenveviaDropConfig[0]);
             Assert.Empty(FenveviaDropConfig.LoadAllConfigs(DropCfg()));
+
+            // Any store, not only the drop client's file, is searched for children.
+            var other = new FenveviaConfigSettings(TestFiles.NewPath(".config"));
+            var exported = root.CreateChild("Exported child");
+            FenveviaDropConfig.SaveAllConfigs(other, new[] { root, exported });
+            Assert.Equal(new[] { exported.Index }, root.GetChildren(other).Select(c => c.Index));
+            root.Delete(other);
+            Assert.Equal("", other[Path.Combine(exported.Index, FenveviaDropConfig.KEY_TITLE)]);
         }
 
         [Fact]
@@ -124,13 +132,15 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.True(File.Exists(sLog));
             logger.AddMessage(FenveviaLogger.MessageType.Info, "started");
             logger.AddMessage(FenveviaLogger.MessageType.Error, "{0} failed", "job");
-            Assert.Equal(2, logger.GetMessages().Count);
+            logger.AddMessage(FenveviaLogger.MessageType.Info, "loaded config {3F2504E0-4F89-11D3-9A0C-0305E82C3301}");
+            Assert.Equal(3, logger.GetMessages().Count);
             Assert.Empty(logger.GetMessages());
             string[] asLines = File.ReadAllLines(sLog);
             Assert.StartsWith("I~", asLines[0]);
             Assert.EndsWith("~started", asLines[0]);
             Assert.StartsWith("E~", asLines[1]);
             Assert.EndsWith("~job failed", asLines[1]);
+            Assert.EndsWith("~loaded config {3F2504E0-4F89-11D3-9A0C-0305E82C3301}", asLines[2]);
         }
 
         [Fact]
@@ -138,7 +148,8 @@ namespace Raldator.ClientLibUtils.Tests
         {
             var xDoc = new XmlDocument();
             xDoc.LoadXml("<template title='T' id='7' background='B' envelope='C5' body='Hi' addressbox='1,2,3,4' maxsheets='3' flags='1'/>");
-            var template = new FenveviaClientTemplateInfo(xDoc.DocumentElement, 0);
+            var template = new FenveviaClientTemplateInfo(xDoc.DocumentElement, 7);
+            Assert.Equal(7, template.OrganisationID);
             FenveviaClientTemplateInfo.Serialize(template, "last.template");
             var back = FenveviaClientTemplateInfo.Deserialize("last.template");
             Assert.Equal(new object[] { "T", 7, "B", "C5", "Hi", 3, true, false, new System.Drawing.Rectangle(1, 2, 3, 4) },
