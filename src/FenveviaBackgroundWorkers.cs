@@ -198,6 +198,8 @@ namespace Raldator.ClientLibUtils
 
          bw.DoWork += delegate(object o, DoWorkEventArgs args)
          {
+            FenveviaClientLetterInfo CLI = null;
+
             try
             {
                // A negative index is not caught here. It fails on the array access and is reported
@@ -208,8 +210,8 @@ namespace Raldator.ClientLibUtils
                }
 
                // Unlike the single-letter post, the extracted split file is not deleted after
-               // posting.
-               FenveviaClientLetterInfo CLI = m_aSplitLetters[_Index].ExtractLetterInfo();
+               // posting. A copy of it is posted, so that a retry does not attach pages twice.
+               CLI = (FenveviaClientLetterInfo)m_aSplitLetters[_Index].ExtractLetterInfo().DeepCopy(true);
                // Every split letter of one batch carries the same submit code.
                CLI.SubmitCode = _sSubmitCode;
 
@@ -232,6 +234,11 @@ namespace Raldator.ClientLibUtils
             }
             finally
             {
+               if ((CLI != null) && CLI.PdfFileName.NotEmpty())
+               {
+                  System.IO.File.Delete(CLI.PdfFileName);
+               }
+
                Finished = true;
             }
          };
@@ -256,9 +263,12 @@ namespace Raldator.ClientLibUtils
 
          bw.DoWork += delegate(object o, DoWorkEventArgs args)
          {
+            FenveviaClientLetterInfo CLI = null;
+
             try
             {
-               FenveviaClientLetterInfo CLI = _CLI;
+               // As in the single-letter post, a deep copy is posted and deleted afterwards.
+               CLI = (_CLI != null) ? (FenveviaClientLetterInfo)_CLI.DeepCopy(true) : null;
 
 					CheckFileExists(_sAddressFile);
 
@@ -287,6 +297,11 @@ namespace Raldator.ClientLibUtils
             }
             finally
             {
+               if ((CLI != null) && CLI.PdfFileName.NotEmpty())
+               {
+                  System.IO.File.Delete(CLI.PdfFileName);
+               }
+
                Finished = true;
             }
          };

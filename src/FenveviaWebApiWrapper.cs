@@ -53,7 +53,7 @@ namespace Raldator.ClientLibUtils {
                     IWebProxy wp = WebRequest.GetSystemWebProxy();
                     Uri rProxy = wp.GetProxy(rWebSite);
                     if (!rProxy.AbsoluteUri.Equals(rWebSite.AbsoluteUri)) {
-                        if (m_WebAPI.Url.StartsWith("https")) {
+                        if (m_WebAPI.Url.StartsWith("https") && rHttps != null) {
                             WebProxy wpHttps = new WebProxy(rHttps);
                             wp = wpHttps;
                             rProxy = wpHttps.Address;
@@ -391,7 +391,7 @@ namespace Raldator.ClientLibUtils {
             XmlElement xResponse = (XmlElement)xNR.SelectSingleNode("Response");
             if (xResponse != null) {
                 if (xResponse.GetAttribute("success").IsTrue()) {
-                    xResponse = (XmlElement)xNR.SelectSingleNode("UserPrice");
+                    xResponse = (XmlElement)xResponse.SelectSingleNode("UserPrice");
                     if (xResponse != null) {
                         foreach (XmlAttribute xAttr in xResponse.Attributes) {
                             decimal D = new decimal();

@@ -147,7 +147,7 @@ namespace Raldator.ClientLibUtils
 					iPages++;
 				}
 			}
-			catch (Exception ex) { FenveviaTracer.Error(ex); }
+			catch (Exception ex) { FenveviaTracer.Error(ex); throw; }
 			finally
 			{
 				if (iPages > 0)
@@ -207,7 +207,7 @@ namespace Raldator.ClientLibUtils
 			catch (FenveviaUnsupportedPaperException ex) 
 			{ FenveviaTracer.Error(ex); throw;}
 			catch (Exception ex) 
-			{ FenveviaTracer.Error(ex); }
+			{ FenveviaTracer.Error(ex); throw; }
 			finally
 			{
 				if(iPages > 0)
@@ -284,6 +284,9 @@ namespace Raldator.ClientLibUtils
 					doc.Close();
 				if (reader != null)
 					reader.Close();
+				// A copy that failed partway is not left for the next call to take as done.
+				if ((oRet == null) && (oCopy != null))
+					File.Delete(sNewPdfFileName);
 			}
 
 			FenveviaTracer.Trace("() - returns '{0}'", oRet != null ? oRet.Name : "null");
@@ -386,6 +389,7 @@ namespace Raldator.ClientLibUtils
 			{
 				value2 = textBox2.Text;
 			}
+			form.Dispose();
 			return dialogResult;
 		}
 	}

@@ -24,6 +24,9 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.Equal("000003", splits[2].Name);
             Thread.Sleep(200);
             lock (progress) Assert.Contains(2, progress);
+
+            // A file that cannot be read is an error, not an empty split.
+            Assert.ThrowsAny<Exception>(() => new FenveviaClientLetterInfo(TestFiles.NewPath()).SplitPdfByPageCount(2));
         }
 
         [Fact]
@@ -49,6 +52,14 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.Equal(3, TestFiles.PageCount(extracted.PdfFileName));
             Assert.Equal("INVOICE", TestFiles.PageText(extracted.PdfFileName, 1));
             Assert.Equal("x INVOICE", TestFiles.PageText(extracted.PdfFileName, 3));
+
+            // A copy that fails partway (the letter has no page 6) leaves no file behind for the next call.
+            var beyond = new FenveviaClientSplitLetterInfo(sPdf, "000009", 5, 2, splits[1].Paper);
+            Assert.Null(beyond.ExtractLetterInfo());
+            Assert.Null(beyond.ExtractLetterInfo());
+            Assert.False(File.Exists(sPdf + "_split000009.pdf"));
+
+            Assert.Throws<FenveviaUnsupportedPaperException>(() => new FenveviaClientLetterInfo(TestFiles.MakePdf(new iTextSharp.text.Rectangle(300, 300), new object[0])).SplitPdfByKeyword("INVOICE", Rectangle.Empty));
         }
 
         [Fact]

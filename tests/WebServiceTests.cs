@@ -236,15 +236,28 @@ namespace Raldator.ClientLibUtils.Tests
             Assert.Equal("B7", m_Svc.Posted(iBefore).GetAttribute("submitcode"));
             Assert.Equal("000002", m_Svc.Posted(iBefore).GetAttribute("name"));
 
+            // Posted again with an attachment, e.g. a retry: the attachment is added to each post once.
+            var attachment = new FenveviaClientLetterInfo(TestFiles.MakePdf("a1", "a2"));
+            for (int i = 1; i <= 2; i++)
+            {
+                Assert.Null(Wait<FenveviaPostLetterException>(f =>
+                    new FenveviaBackgroundPoster(splits, 1, Template("Plain"), new[] { attachment }, 0, "", null, "B7", api, (s, x, a, e) => f(e))));
+                Assert.Equal(3, TestFiles.PageCount(Path.Combine(m_Svc.DataFolder, "posted", m_Svc.Posted(iBefore + i).GetAttribute("id") + ".pdf")));
+            }
+
             plex = Wait<FenveviaPostLetterException>(f =>
                 new FenveviaBackgroundPoster(splits, 2, Template("Plain"), null, 0, "", null, "B7", api, (s, i, a, e) => f(e)));
             Assert.Equal(FenveviaPostLetterException.ErrorCodes.SplitCaseCorrupted, plex.ErrorCode);
 
             string sAddresses = TestFiles.NewPath(".csv");
             File.WriteAllText(sAddresses, "A\nB\n");
-            int iCount = Wait<int>(f => new FenveviaBackgroundPoster(new FenveviaClientLetterInfo(TestFiles.MakePdf("m")), sAddresses, Template("Plain"), null, 0, "M2", api,
+            var merged = new FenveviaClientLetterInfo(TestFiles.MakePdf("m"));
+            int iCount = Wait<int>(f => new FenveviaBackgroundPoster(merged, sAddresses, Template("Plain"), new[] { attachment }, 0, "M2", api,
                 (l, a, c, file, code, e) => f(e == null ? c : -1)));
             Assert.Equal(2, iCount);
+            // The caller's letter keeps its own pages.
+            Assert.Equal(1, TestFiles.PageCount(merged.PdfFileName));
+            Assert.Equal(1, merged.Pages);
         }
     }
 }

@@ -387,7 +387,7 @@ namespace Raldator.Stubs {
 
         private Reply GetUserPricing(string _sUser, string _sOutput) {
             Reply reply = new Reply(true);
-            XmlElement xPrice = reply.Add(reply.Result, "UserPrice", null);
+            XmlElement xPrice = reply.Add(reply.Response, "UserPrice", null);
             foreach (XmlElement xP in User(_sUser).SelectNodes("price"))
                 if (xP.GetAttribute("output") == _sOutput)
                     xPrice.SetAttribute(xP.GetAttribute("band"), xP.GetAttribute("value"));
