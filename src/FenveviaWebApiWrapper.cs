@@ -135,10 +135,10 @@ namespace Raldator.ClientLibUtils {
                 if (xE != null) {
                     if (!xE.GetAttribute("success").IsTrue()) {
                         LastErrorMessage = xE.GetAttribute("error_message");
-                        string sErrorType = xE.HasAttribute("error_code") ? xE.GetAttribute("error_code") : Resources.WebApiWrapper_Error_Type_Undetermined;
-                        string sMore = xE.HasAttribute("inner_message") ? xE.GetAttribute("inner_message")
+                        string sErrorType = xE.HasAttribute(FenveviaClientLetterInfo.XML_ERRCODE) ? xE.GetAttribute(FenveviaClientLetterInfo.XML_ERRCODE) : Resources.WebApiWrapper_Error_Type_Undetermined;
+                        string sMore = xE.HasAttribute(FenveviaClientLetterInfo.XML_INNERMSG) ? xE.GetAttribute(FenveviaClientLetterInfo.XML_INNERMSG)
                                                                         : "";
-                        bool bWarning = xE.HasAttribute("warning");
+                        bool bWarning = xE.HasAttribute(FenveviaClientLetterInfo.XML_WARNING);
                         throw new FenveviaPostLetterException(sErrorType, LastErrorMessage, sMore, bWarning);
                     }
                 }
@@ -178,13 +178,13 @@ namespace Raldator.ClientLibUtils {
                 if (xE != null) {
                     if (!xE.GetAttribute("success").IsTrue()) {
                         LastErrorMessage = xE.GetAttribute("error_message");
-                        string sErrorType = xE.HasAttribute("error_code") ? xE.GetAttribute("error_code") : Resources.WebApiWrapper_Error_Type_Undetermined;
-                        string sMore = xE.HasAttribute("inner_message") ? xE.GetAttribute("inner_message")
+                        string sErrorType = xE.HasAttribute(FenveviaClientLetterInfo.XML_ERRCODE) ? xE.GetAttribute(FenveviaClientLetterInfo.XML_ERRCODE) : Resources.WebApiWrapper_Error_Type_Undetermined;
+                        string sMore = xE.HasAttribute(FenveviaClientLetterInfo.XML_INNERMSG) ? xE.GetAttribute(FenveviaClientLetterInfo.XML_INNERMSG)
                                                                         : "";
                         throw new FenveviaPostLetterException(sErrorType, LastErrorMessage, sMore, false);
                     } else {
-                        if (xE.HasAttribute("count"))
-                            int.TryParse(xE.GetAttribute("count"), out iCount);
+                        if (xE.HasAttribute(FenveviaClientLetterInfo.XML_COUNT))
+                            int.TryParse(xE.GetAttribute(FenveviaClientLetterInfo.XML_COUNT), out iCount);
                     }
                 }
             } finally {
@@ -238,12 +238,11 @@ namespace Raldator.ClientLibUtils {
         public FenveviaLetterInfo[] GetReturnedRelayedLetters(string _sOriginator) {
             FenveviaTracer.Trace("(_sOriginator={0})", _sOriginator);
             List<FenveviaLetterInfo> retLetters = new List<FenveviaLetterInfo>();
-            XmlNode xNR = null;
-            xNR = m_WebAPI.RelayMessage(1, new string[] { _sOriginator }, null);
+            XmlNode xNR = m_WebAPI.RelayMessage(1, new string[] { _sOriginator }, null);
             XmlElement response = (XmlElement)xNR.SelectSingleNode("Response");
             if (response != null) {
                 if (response.GetAttribute("success").IsTrue()) {
-                    XmlNodeList letters = xNR.SelectNodes("Response/returned_letter");
+                    XmlNodeList letters = xNR.SelectNodes("Response/" + FenveviaClientLetterInfo.XML_RETURNEDLETTER);
                     foreach (XmlNode xLetter in letters) {
                         int iType = int.Parse(xLetter.InnerText.Left('~', false));
                         long letterID = long.Parse(xLetter.InnerText.Right('~', false));
@@ -348,13 +347,13 @@ namespace Raldator.ClientLibUtils {
         public void GetSystemOptions(bool _bReallyGet=false) {
             FenveviaTracer.Trace("()");
             if (!m_bGotSystemOptions || _bReallyGet) {
-                XmlNode xResponse_p0 = m_WebAPI.GetSystemOptions2(ClientUtils.GetClientIDString(ClientFeature));
-                XmlElement xResp2 = (XmlElement)xResponse_p0.SelectSingleNode("Response");
-                if (xResp2 != null) {
-                    if (xResp2.GetAttribute("success").IsTrue()) {
-                        xResp2 = (XmlElement)xResp2.SelectSingleNode("Options");
-                        if (xResp2 != null) {
-                            foreach (XmlAttribute xA in xResp2.Attributes) {
+                XmlNode xNR = m_WebAPI.GetSystemOptions2(ClientUtils.GetClientIDString(ClientFeature));
+                XmlElement xResponse = (XmlElement)xNR.SelectSingleNode("Response");
+                if (xResponse != null) {
+                    if (xResponse.GetAttribute("success").IsTrue()) {
+                        xResponse = (XmlElement)xResponse.SelectSingleNode("Options");
+                        if (xResponse != null) {
+                            foreach (XmlAttribute xA in xResponse.Attributes) {
                                 switch (xA.Name) {
                                     case "LDAPAuthentication":
                                         LDAPAuthentication = xA.Value.IsTrue();
@@ -369,7 +368,7 @@ namespace Raldator.ClientLibUtils {
                             }
                         } 
                     } else {
-                        LastErrorMessage = xResp2.GetAttribute("error_message");
+                        LastErrorMessage = xResponse.GetAttribute("error_message");
                         FenveviaTracer.Error("() - " + LastErrorMessage);
                         throw new WebException(LastErrorMessage);
                     }
@@ -487,8 +486,7 @@ namespace Raldator.ClientLibUtils {
         /// <returns>Dictionary of the name of the report and the string file data</returns>
         public Dictionary<string, string> RunReport(string _sReportName, DateTime dtStart, DateTime dtEnd) {
             Dictionary<string, string> dict = new Dictionary<string, string>();
-            XmlNode xNR = null;
-            xNR = m_WebAPI.RunReport(_sReportName, dtStart.ToYearMonthDayString(), dtEnd.ToYearMonthDayString(), "");   // no class
+            XmlNode xNR = m_WebAPI.RunReport(_sReportName, dtStart.ToYearMonthDayString(), dtEnd.ToYearMonthDayString(), "");   // no class
             XmlElement response = (XmlElement)xNR.SelectSingleNode("Response");
             if (response != null) {
                 if (response.GetAttribute("success").IsTrue()) {

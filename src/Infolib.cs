@@ -59,7 +59,7 @@ namespace Raldator.ClientLibUtils
 			string sTmpFile = Utils.GetLocalTempFileName(".pdf");
 			try
 			{
-				PdfPrintUtils.MergeSinglePageWithBackground(sTmpFile, base.PdfFileName, (int)_Page, _BGI, _bSimplex, _outPaperSize);
+				PdfPrintUtils.MergeSinglePageWithBackground(sTmpFile, base.PdfFileName, _Page, _BGI, _bSimplex, _outPaperSize);
 				string sJpegFileName = PdfConverter.CreateImageFilesFromPdf(sTmpFile, base.CachePath, "_", _bColour, 120);
 				sRet = GetPreviewImageFileName(_BGI, _Page, _bSimplex, _bColour);
 				Utils.FileForceMove(sJpegFileName, sRet);
