@@ -91,7 +91,7 @@ namespace Raldator.ClientLibUtils
                 this.Header.BringToFront();
 
                 //-- Header Event
-                this.Header.Click += (e, o) => { this.Toggle(_ContainingPanel); };
+                this.Header.Click += (o, e) => { this.Toggle(_ContainingPanel); };
                 ClientUtils.StyleFlatFormButton(this.Header);
 
                 //-- Helper text
@@ -100,7 +100,7 @@ namespace Raldator.ClientLibUtils
                 this.m_Helper.Text = _sHelp;
 
                 //-- Set Title on state change
-                this.StateChanged += (e, o) => 
+                this.StateChanged += (o, e) => 
                 {
                     this.SetTitle();
                 };

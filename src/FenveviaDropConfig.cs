@@ -474,7 +474,7 @@ namespace Raldator.ClientLibUtils
 
         /// <summary>
         /// Children are found by scanning every stored setting for a ParentIndex equal to this
-        /// Index. The list is read from the client config store opened here, not from _Cfg.
+        /// Index. The list is read from _Cfg.
         /// </summary>
         public FenveviaDropConfig[] GetChildren(FenveviaConfigSettings _Cfg)
         {
